@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+
+namespace Service.Core
+{
+  public class Folder
+  {
+    private List<Folder.QueueFile> queue = new List<Folder.QueueFile>();
+    private Dictionary<string, DateTime> filesDelay = new Dictionary<string, DateTime>();
+    private int processingDelay;
+
+    public int ProcessingDelay
+    {
+      get
+      {
+        return this.processingDelay;
+      }
+      set
+      {
+        if (this.processingDelay == value)
+          return;
+        this.processingDelay = value;
+      }
+    }
+
+    public bool QueueHasFile()
+    {
+      lock (this.queue)
+      {
+        foreach (Folder.QueueFile queueFile in this.queue)
+        {
+          if (this.filesDelay.ContainsKey(queueFile.FilePath) && (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds < (double) this.processingDelay)
+            continue;
+          return true;
+        }
+      }
+      return false;
+    }
+
+    public bool QueueAddFile(string filePath)
+    {
+      lock (this.queue)
+      {
+        Folder.QueueFile other = new Folder.QueueFile(filePath);
+        if (!this.queue.Contains(other))
+        {
+          this.filesDelay[filePath] = DateTime.Now;
+          string lower = Path.GetExtension(filePath).ToLower();
+          switch (lower)
+          {
+            case ".pdf":
+            case ".zip":
+              this.queue.Add(other);
+              return true;
+          }
+            
+        }
+      }
+      return false;
+    }
+
+    public void QueueClear()
+    {
+      lock (this.queue)
+      {
+        this.queue.Clear();
+        this.filesDelay.Clear();
+      }
+    }
+
+    public int QueueGetFilesCount()
+    {
+      lock (this.queue)
+      {
+        int num = 0;
+        foreach (Folder.QueueFile queueFile in this.queue)
+        {
+          if (!this.filesDelay.ContainsKey(queueFile.FilePath) || (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds >= (double) this.processingDelay)
+            ++num;
+        }
+        return num;
+      }
+    }
+
+    public Folder.QueueFile QueueGetFile(bool peek)
+    {
+      lock (this.queue)
+      {
+        Folder.QueueFile queueFile1 = (Folder.QueueFile) null;
+        foreach (Folder.QueueFile queueFile2 in this.queue)
+        {
+          if (this.filesDelay.ContainsKey(queueFile2.FilePath) && (DateTime.Now - this.filesDelay[queueFile2.FilePath]).TotalSeconds >= (double) this.processingDelay)
+          {
+            queueFile1 = queueFile2;
+            break;
+          }
+        }
+        if (!peek && queueFile1 != null)
+        {
+          if (this.filesDelay.ContainsKey(queueFile1.FilePath))
+            this.filesDelay.Remove(queueFile1.FilePath);
+          this.queue.Remove(queueFile1);
+        }
+        return queueFile1;
+      }
+    }
+
+    public class QueueFile : IEquatable<Folder.QueueFile>, IEquatable<string>
+    {
+      private string filePath = "";
+      private string lowerFilePath = "";
+
+      public QueueFile(string filePath)
+      {
+        this.filePath = filePath;
+        this.lowerFilePath = filePath.ToLower();
+      }
+
+      public string FilePath
+      {
+        get
+        {
+          return this.filePath;
+        }
+      }
+
+      public string LowerFilePath
+      {
+        get
+        {
+          return this.lowerFilePath;
+        }
+      }
+
+      public bool Equals(Folder.QueueFile other)
+      {
+        return other.lowerFilePath == this.lowerFilePath;
+      }
+
+            public bool Equals(string other)
+      {
+        return other.ToLower() == this.lowerFilePath;
+      }
+    }
+  }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Globalization;
+
+namespace Service.Core
+{
+    class TypeСonverter
+    {
+        internal static DateTime ToDateTime(string str, DateTime dValue)
+        {
+            if (!String.IsNullOrWhiteSpace(str))
+                try
+                {
+                    dValue = Convert.ToDateTime(str, CultureInfo.InvariantCulture);
+                }
+                catch
+                {
+                }
+            return dValue;
+        }
+
+        internal static int ToInt(string str, int iValue)
+        {
+            if (!String.IsNullOrWhiteSpace(str))
+                Int32.TryParse(str, out iValue);
+            return iValue;
+        }
+
+        internal static bool ToBool(string str, bool bValue)
+        {
+            if (!String.IsNullOrWhiteSpace(str))
+                try
+                {
+                    bValue = Convert.ToBoolean(str);
+                }
+                catch
+                {
+
+                }
+            return bValue;
+        }
+    }
+}
