@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using m1;
 
-public static class SysInfo
+public static partial class SysInfo
 {
     private static void Cleanup()
     {

@@ -1,4 +1,4 @@
-public static class SysInfo
+public static partial class SysInfo
 {
   [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
   public static bool CheckInfo(string name)
@@ -21,24 +21,6 @@ public static class SysInfo
     finally
     {
       SysInfo.Cleanup();
-    }
-  }
-
-  private static void Cleanup()
-  {
-    try
-    {
-      System.GC.WaitForPendingFinalizers();
-    }
-    catch
-    {
-    }
-    try
-    {
-      System.GC.Collect();
-    }
-    catch
-    {
     }
   }
 }

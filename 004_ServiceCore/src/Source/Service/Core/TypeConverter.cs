@@ -3,9 +3,9 @@ using System.Globalization;
 
 namespace Service.Core
 {
-    class TypeСonverter
+    static class TypeСonverter
     {
-        internal static DateTime ToDateTime(string str, DateTime dValue)
+        internal static DateTime ToDateTime(this string str, DateTime dValue)
         {
             if (!String.IsNullOrWhiteSpace(str))
                 try
@@ -18,14 +18,14 @@ namespace Service.Core
             return dValue;
         }
 
-        internal static int ToInt(string str, int iValue)
+        internal static int ToInt(this string str, int iValue)
         {
             if (!String.IsNullOrWhiteSpace(str))
                 Int32.TryParse(str, out iValue);
             return iValue;
         }
 
-        internal static bool ToBool(string str, bool bValue)
+        internal static bool ToBool(this string str, bool bValue)
         {
             if (!String.IsNullOrWhiteSpace(str))
                 try

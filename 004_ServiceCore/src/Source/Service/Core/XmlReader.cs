@@ -222,7 +222,7 @@ namespace Service.Core
             if (Settings.ContainsKey("Lang"))
             {
                 var langSet = Settings["Lang"];
-                var cultureInfo = new System.Globalization.CultureInfo(langSet == "de-DE" ? "de-DE" : langSet == "de-DE" || langSet == "en-US" || lang.Substring(0, 2) != "de" ? "en-US" : "de-DE");
+                var cultureInfo = new System.Globalization.CultureInfo(langSet == "de-DE" ? "de-DE" : langSet == "de-DE" || langSet == "en-US" || !lang.StartsWith("de") ? "en-US" : "de-DE");
 
                 System.Threading.Thread.CurrentThread.CurrentCulture = cultureInfo;
                 System.Threading.Thread.CurrentThread.CurrentUICulture = cultureInfo;
@@ -571,6 +571,10 @@ namespace Service.Core
                 directoryInfo.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(securityIdentifier, System.Security.AccessControl.FileSystemRights.ReadData | System.Security.AccessControl.FileSystemRights.WriteData | System.Security.AccessControl.FileSystemRights.AppendData | System.Security.AccessControl.FileSystemRights.ReadExtendedAttributes | System.Security.AccessControl.FileSystemRights.WriteExtendedAttributes | System.Security.AccessControl.FileSystemRights.ExecuteFile | System.Security.AccessControl.FileSystemRights.ReadAttributes | System.Security.AccessControl.FileSystemRights.WriteAttributes | System.Security.AccessControl.FileSystemRights.Delete | System.Security.AccessControl.FileSystemRights.ReadPermissions | System.Security.AccessControl.FileSystemRights.Synchronize, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.None, System.Security.AccessControl.AccessControlType.Allow));
                 Directory.SetAccessControl(dir, directoryInfo);
                 return true;
+            }
+            catch (PlatformNotSupportedException)
+            {
+                return true; // no ACL to add on this platform
             }
             catch
             {
