@@ -52,6 +52,18 @@ namespace ImageProcessing_FM.Tests
                 + (settings == null ? "" : "  <settings " + settings + " />\n") + "</JOBS>\n");
         }
 
+        /// <summary>The attributes of an enabled job on the default profile.</summary>
+        public static string Job(int id, string input, string output, string more, string filter = "*.*") =>
+            $"ID=\"{id}\" CheckForScan=\"true\" JobName=\"job{id}\" PathToInputFolder=\"{input}\" PathToOutputFolder=\"{output}\" Profile=\"default\" Filter=\"{filter}\" {more}";
+
+        public static string Put(string folder, string name, string text = "data")
+        {
+            var path = Path.Combine(folder, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+            return path;
+        }
+
         public void WriteDefaultProfile() => File.WriteAllText(DefaultProfile, "<?xml version=\"1.0\"?><profile name=\"default\" />");
 
         public void StartService()

@@ -266,6 +266,7 @@ namespace Service.Core
         {
             ShouldStop = true;
             Jobs.Stop();
+            Gcf.Stop();
             // Update Job Counters
             UpdateJobCounters();
             System.Threading.Thread.Sleep(500);
@@ -333,7 +334,6 @@ namespace Service.Core
                                         {
                                             job.PreviousScan = currentTime;
                                             job.NextScan = dtScanDate.ToString("dd.MM.yyyy HH:mm");
-                                            listJobForMonitoring.Add(job);                                         
                                         }
                                     }
                                     catch
