@@ -52,9 +52,9 @@ namespace ImageProcessing_FM.Tests
                 + (settings == null ? "" : "  <settings " + settings + " />\n") + "</JOBS>\n");
         }
 
-        /// <summary>The attributes of an enabled job on the default profile.</summary>
-        public static string Job(int id, string input, string output, string more, string filter = "*.*") =>
-            $"ID=\"{id}\" CheckForScan=\"true\" JobName=\"job{id}\" PathToInputFolder=\"{input}\" PathToOutputFolder=\"{output}\" Profile=\"default\" Filter=\"{filter}\" {more}";
+        /// <summary>The attributes of an enabled job.</summary>
+        public static string Job(int id, string input, string output, string more, string filter = "*.*", string profile = "default") =>
+            $"ID=\"{id}\" CheckForScan=\"true\" JobName=\"job{id}\" PathToInputFolder=\"{input}\" PathToOutputFolder=\"{output}\" Profile=\"{profile}\" Filter=\"{filter}\" {more}";
 
         public static string Put(string folder, string name, string text = "data")
         {

@@ -49,5 +49,35 @@ namespace ImageProcessing_FM.Tests
                 Assert.Equal(new[] { "weekly.pdf" }, Names(in4));
             }
         }
+
+        [Fact]
+        public void WatchedFoldersHandOnArrivingFilesByTriggerDelayAndSubfolder()
+        {
+            using (var host = new ServiceHost())
+            {
+                string in1 = host.Dir("in1"), in2 = host.Dir("in2"), in3 = host.Dir("in3"), output = host.Dir("out");
+                host.WriteDefaultProfile();
+                host.WriteSettings("MaxThreads=\"2\" InvalidLicBehav=\"1\"",
+                    Job(1, in1, output, "MonitoringMethod=\"1\" UseTrigger=\"true\"", "*.pdf"),
+                    Job(2, in2, output, "MonitoringMethod=\"2\" BlockSize=\"2\" DelaySeconds=\"3\""),
+                    Job(3, in3, output, "MonitoringMethod=\"1\" ParseSubfolders=\"true\" DeleteFolderStructure=\"true\""));
+                Put(in1, "a.pdf");
+
+                host.StartService();
+                Thread.Sleep(2000);
+                var delayed = DateTime.Now;
+                Put(in2, "b.pdf");
+                Put(in3, Path.Combine("sub", "dir", "c.pdf"));
+                Assert.True(WaitFor(() => File.Exists(Path.Combine(output, "c.pdf")) && !Directory.Exists(Path.Combine(in3, "sub"))));
+                Assert.Equal(new[] { "a.pdf" }, Names(in1));
+                Assert.True(WaitFor(() => File.Exists(Path.Combine(output, "b.pdf"))));
+                Assert.True(DateTime.Now - delayed >= TimeSpan.FromSeconds(3));
+
+                Put(in1, "go.rd");
+                Assert.True(WaitFor(() => Names(in1).Length == 0));
+                Assert.True(host.StopService());
+                Assert.Equal(new[] { "a.pdf", "b.pdf", "c.pdf" }, Names(output));
+            }
+        }
     }
 }
