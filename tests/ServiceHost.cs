@@ -64,7 +64,7 @@ namespace ImageProcessing_FM.Tests
             return path;
         }
 
-        public void WriteDefaultProfile() => File.WriteAllText(DefaultProfile, "<?xml version=\"1.0\"?><profile name=\"default\" />");
+        public void WriteDefaultProfile() => Assert.True(MainForm.CreateDefaultProfile());
 
         public void StartService()
         {

@@ -350,7 +350,7 @@ namespace ImageProcessing_FM
             return iValue;
         }
 
-        private static List<string> ListProfiles
+        internal static List<string> ListProfiles
         {
             get
             {

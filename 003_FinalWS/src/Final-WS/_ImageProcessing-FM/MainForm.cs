@@ -30,8 +30,9 @@ namespace ImageProcessing_FM
             ClientSize = new System.Drawing.Size(480, 260);
             Controls.AddRange(new Control[] { lstJobs, btnAdd, btnEdit });
             btnAdd.Click += (s, e) => EditJob(null);
-            btnEdit.Click += (s, e) => { if (lstJobs.SelectedIndex >= 0) EditJob(_jobs[lstJobs.SelectedIndex]); };
-            lstJobs.DoubleClick += (s, e) => { if (lstJobs.SelectedIndex >= 0) EditJob(_jobs[lstJobs.SelectedIndex]); };
+            EventHandler editSelected = (s, e) => { if (lstJobs.SelectedIndex >= 0) EditJob(_jobs[lstJobs.SelectedIndex]); };
+            btnEdit.Click += editSelected;
+            lstJobs.DoubleClick += editSelected;
             lstJobs.ItemCheck += (s, e) =>
             {
                 if (_filling)

@@ -43,9 +43,9 @@ namespace ImageProcessing_FM
         private void FillList(string selected)
         {
             lstProfiles.Items.Clear();
-            foreach (var file in Directory.GetFiles(Main.GetProfilesFolder(), "*.ipx").OrderBy(f => f))
+            foreach (var profile in JobSettingsForm.ListProfiles.OrderBy(p => p))
             {
-                lstProfiles.Items.Add(Path.GetFileNameWithoutExtension(file));
+                lstProfiles.Items.Add(profile);
             }
             lstProfiles.SelectedItem = selected;
         }
