@@ -30,9 +30,7 @@ namespace ImageProcessing_FM
             ClientSize = new System.Drawing.Size(480, 260);
             Controls.AddRange(new Control[] { lstJobs, btnAdd, btnEdit });
             btnAdd.Click += (s, e) => EditJob(null);
-            EventHandler editSelected = (s, e) => { if (lstJobs.SelectedIndex >= 0) EditJob(_jobs[lstJobs.SelectedIndex]); };
-            btnEdit.Click += editSelected;
-            lstJobs.DoubleClick += editSelected;
+            btnEdit.Click += (s, e) => { if (lstJobs.SelectedIndex >= 0) EditJob(_jobs[lstJobs.SelectedIndex]); };
             lstJobs.ItemCheck += (s, e) =>
             {
                 if (_filling)
