@@ -16,19 +16,21 @@ namespace ImageProcessing_FM.Tests
         private static void Click(Form form, string button) => form.BeginInvoke((Action)(() => Find<Button>(form, button).PerformClick()));
 
         /// <summary>
-        /// Runs the main window; each timer tick hands the open windows to step until it returns true, then the main window closes.
+        /// Runs the main window; each timer tick hands the open windows to step until it returns true, then the main window closes
+        /// (after 30 s at most, so a window that never opens fails the test's checks).
         /// </summary>
         private static void RunManager(Func<MainForm, Form, bool> step)
         {
             var main = new MainForm();
             var timer = new Timer { Interval = 300 };
             bool busy = false;
+            int ticks = 0;
             timer.Tick += (s, e) =>
             {
                 if (busy) return;
                 busy = true;
                 var top = Application.OpenForms.Cast<Form>().LastOrDefault();
-                if (step(main, top))
+                if (step(main, top) || ++ticks > 100)
                 {
                     timer.Stop();
                     main.Close();
@@ -70,6 +72,40 @@ namespace ImageProcessing_FM.Tests
                 Assert.Equal(output, job.OutFolder);
                 Assert.Equal(0, job.MonitoringMethod);
                 Assert.Equal("1", xml.Settings["MaxThreads"]);
+            }
+        }
+
+        [Fact]
+        public void EditSavesTheSelectedJobAndKeepsItsTick()
+        {
+            using (var host = new ServiceHost())
+            {
+                string output = host.Dir("new-out");
+                host.WriteSettings("MaxThreads=\"1\"", Job(1, host.Dir("in"), host.Dir("out"), "TimeInterval=\"1\" MaxAttempts=\"5\" WaitingTime=\"10\""));
+                bool edited = false;
+                RunManager((main, top) =>
+                {
+                    if (top == main && !edited)
+                    {
+                        Find<CheckedListBox>(main, "lstJobs").SelectedIndex = 0;
+                        Click(main, "btnEdit");
+                    }
+                    else if (top is JobSettingsForm dialog)
+                    {
+                        Find<TextBox>(dialog, "txtOutputFolder").Text = output;
+                        edited = true;
+                        Click(dialog, "btnOK");
+                    }
+                    return top == main && edited;
+                });
+
+                var xml = new XML();
+                Assert.True(xml.ReadXml(SettingsPath));
+                var job = Assert.Single(xml.Jobs);
+                Assert.Equal(1, job.Id);
+                Assert.True(job.Checked);
+                Assert.Equal(output, job.OutFolder);
+                Assert.Equal(5, job.MaxAttempts);
             }
         }
 
