@@ -54,6 +54,11 @@ namespace GarbageCollection.Folder
         public void Stop()
         {
             this.shouldStop = true;
+            lock (this.folders)
+            {
+                foreach (var folder in this.folders.Values)
+                    folder.shouldStop = true;
+            }
 
             if (this.DeletingFolders != null)
             {
@@ -165,7 +170,10 @@ namespace GarbageCollection.Folder
         /// </summary>
         public void Clear()
         {
-            folders.Clear();
+            lock (this.folders)
+            {
+                folders.Clear();
+            }
         }
 
         /// <summary>
@@ -178,9 +186,9 @@ namespace GarbageCollection.Folder
             {
                 for (int i = 0; i < listFolders.Count; i++)
                 {
-                    Folder f = new Folder(listFolders[i]);
                     try
                     {
+                        Folder f = new Folder(listFolders[i]);
                         lock(this.folders)
                         {
                             this.folders.Add(listFolders[i], f);
@@ -267,8 +275,17 @@ namespace GarbageCollection.Folder
         public void GetFolders(string path)
         {
             DirectoryInfo DiRoot = new DirectoryInfo(path);
-            
-            foreach (var di in DiRoot.GetDirectories())
+            DirectoryInfo[] children;
+            try
+            {
+                children = DiRoot.GetDirectories();
+            }
+            catch
+            {
+                return; // removed or not readable: nothing to collect
+            }
+
+            foreach (var di in children)
             {
                 if (Directory.Exists(di.FullName) == true)
                 {
@@ -353,6 +370,11 @@ namespace GarbageCollection.Folder
                                     i--;
                                     continue;
                                 }
+                                catch
+                                {
+                                    //keep the folder into the list 
+                                    continue;
+                                }
                             }
 
                             if(fi.Length == 0)
@@ -362,6 +384,7 @@ namespace GarbageCollection.Folder
                                     Directory.Delete(item.fullPath, false);
                                     item.deleted = true;
                                     Listfolders.RemoveAt(i);
+                                    i--;
                                     continue;
                                 }
                                 catch
