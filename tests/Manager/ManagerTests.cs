@@ -15,6 +15,11 @@ namespace ImageProcessing_FM.Tests
         /// <summary>Clicks a button once the current tick is over, so a window it opens does not hold up the next tick.</summary>
         private static void Click(Form form, string button) => form.BeginInvoke((Action)(() => Find<Button>(form, button).PerformClick()));
 
+        /// <summary>The text of an open message box, or null when the window is not one.</summary>
+        private static string MessageText(Form box) => box?.GetType().Name == "MessageBoxForm"
+            ? (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box)
+            : null;
+
         /// <summary>
         /// Runs the main window; each timer tick hands the open windows to step until it returns true, then the main window closes
         /// (after 30 s at most, so a window that never opens fails the test's checks).
@@ -76,12 +81,15 @@ namespace ImageProcessing_FM.Tests
         }
 
         [Fact]
-        public void EditSavesTheSelectedJobAndKeepsItsTick()
+        public void EditSavesTheSelectedJobAndKeepsItsTickAndStartDateOnAGermanMachine()
         {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
             using (var host = new ServiceHost())
+            try
             {
-                string output = host.Dir("new-out");
-                host.WriteSettings("MaxThreads=\"1\"", Job(1, host.Dir("in"), host.Dir("out"), "TimeInterval=\"1\" MaxAttempts=\"5\" WaitingTime=\"10\""));
+                string output = host.Dir("new-out"), scanDate = "12/1/2026 03:30:00 PM";
+                host.WriteSettings("MaxThreads=\"1\"", Job(1, host.Dir("in"), host.Dir("out"), $"TimeInterval=\"1\" MaxAttempts=\"5\" WaitingTime=\"10\" ScanDate=\"{scanDate}\""));
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
                 bool edited = false;
                 RunManager((main, top) =>
                 {
@@ -106,6 +114,40 @@ namespace ImageProcessing_FM.Tests
                 Assert.True(job.Checked);
                 Assert.Equal(output, job.OutFolder);
                 Assert.Equal(5, job.MaxAttempts);
+                Assert.Equal(scanDate, job.ScanDate);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void UnreadableSettingsFileIsShownAndNotOverwritten()
+        {
+            using (var host = new ServiceHost())
+            {
+                File.WriteAllText(SettingsPath, "<JOBS><job");
+                string shown = null;
+                bool canChange = true;
+                RunManager((main, top) =>
+                {
+                    if (MessageText(top) != null)
+                    {
+                        shown = MessageText(top);
+                        top.Close();
+                    }
+                    else if (top == main && shown != null)
+                    {
+                        canChange = Find<Button>(main, "btnAdd").Enabled || Find<CheckedListBox>(main, "lstJobs").Enabled;
+                        return true;
+                    }
+                    return false;
+                });
+
+                Assert.Equal(Properties.Resources.strFileOpenFailed + ": " + SettingsPath, shown);
+                Assert.False(canChange);
+                Assert.Equal("<JOBS><job", File.ReadAllText(SettingsPath));
             }
         }
 
@@ -144,9 +186,9 @@ namespace ImageProcessing_FM.Tests
                         next++;
                         Click(last, "button2");
                     }
-                    else if (top != null && top.GetType().Name == "MessageBoxForm")
+                    else if (MessageText(top) != null)
                     {
-                        shown.Add((string)top.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(top));
+                        shown.Add(MessageText(top));
                         top.Close();
                         waiting = false;
                     }

@@ -43,6 +43,15 @@ namespace ImageProcessing_FM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The settings file cannot be read; repair or remove it to edit the jobs.
+        /// </summary>
+        internal static string strFileOpenFailed {
+            get {
+                return ResourceManager.GetString("strFileOpenFailed");
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The profiles folder cannot be written: the default profile was not created..
         /// </summary>
         internal static string strErrFolderAccess {

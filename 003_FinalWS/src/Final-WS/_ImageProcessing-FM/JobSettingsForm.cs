@@ -137,7 +137,7 @@ namespace ImageProcessing_FM
             DateTime min = dtp.MinDate;
             DateTime max = dtp.MaxDate;
             DateTime dt = DateTime.Now;
-            DateTime.TryParse(value, out dt);
+            DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt); // saved with the invariant culture
             if (dt >= min && dt <= max)
                 try { dtp.Value = dt; }
                 catch { }
@@ -775,6 +775,10 @@ namespace ImageProcessing_FM
 
         private bool NameIsCorrect(string name)
         {
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                return false;
+            }
             if (name == this.XmlJob.Name)
             {
                 return true;

@@ -39,7 +39,13 @@ namespace ImageProcessing_FM
                 Save();
             };
 
-            if (File.Exists(SettingsPath) && _xml.ReadXml(SettingsPath))
+            if (File.Exists(SettingsPath) && !_xml.ReadXml(SettingsPath))
+            {
+                // a save would replace the unread jobs with an empty list
+                lstJobs.Enabled = btnAdd.Enabled = btnEdit.Enabled = false;
+                Shown += (s, e) => BeginInvoke((Action)(() => MessageBox.Show(this, Resources.strFileOpenFailed + ": " + SettingsPath, Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning)));
+            }
+            else
                 _jobs = _xml.Jobs.ToList();
             FillList();
         }
