@@ -39,6 +39,7 @@ namespace ImageProcessing_FM.Tests
 
                 host.StartService();
                 Assert.True(WaitFor(() => Names(output).Length == 4 && !Directory.Exists(Path.Combine(in1, "empty"))));
+                Put(in3, "same-minute.pdf");
                 Thread.Sleep(2000);
                 Assert.True(host.StopService());
 
@@ -46,6 +47,7 @@ namespace ImageProcessing_FM.Tests
                 Assert.Equal("new", File.ReadAllText(Path.Combine(output, "a.pdf")));
                 Assert.Equal(new[] { "old.pdf", "skip.tif" }, Names(in1));
                 Assert.Equal(new[] { "later.pdf" }, Names(in2));
+                Assert.Equal(new[] { "same-minute.pdf" }, Names(in3));
                 Assert.Equal(new[] { "weekly.pdf" }, Names(in4));
             }
         }
@@ -58,7 +60,7 @@ namespace ImageProcessing_FM.Tests
                 string in1 = host.Dir("in1"), in2 = host.Dir("in2"), in3 = host.Dir("in3"), output = host.Dir("out");
                 host.WriteDefaultProfile();
                 host.WriteSettings("MaxThreads=\"2\" InvalidLicBehav=\"1\"",
-                    Job(1, in1, output, "MonitoringMethod=\"1\" UseTrigger=\"true\"", "*.pdf"),
+                    Job(1, in1, output, "MonitoringMethod=\"1\" UseTrigger=\"true\"", "*.tif,*.pdf"),
                     Job(2, in2, output, "MonitoringMethod=\"2\" BlockSize=\"2\" DelaySeconds=\"3\""),
                     Job(3, in3, output, "MonitoringMethod=\"1\" ParseSubfolders=\"true\" DeleteFolderStructure=\"true\""));
                 Put(in1, "a.pdf");

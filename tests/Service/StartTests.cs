@@ -45,5 +45,22 @@ namespace ImageProcessing_FM.Tests
                 Assert.False(Main.Jobs.Unlock);
             }
         }
+
+        [Fact]
+        public void DispatcherProcessesFilesAgainAfterAStopAndStart()
+        {
+            using (var host = new ServiceHost())
+            {
+                string input = host.Dir("in"), output = host.Dir("out");
+                host.WriteDefaultProfile();
+                var dispatcher = new JobsDispatcher();
+                dispatcher.Start();
+                dispatcher.Stop();
+                dispatcher.Start();
+                dispatcher.CreateJobs(new XmlJob { Name = "job", InFolder = input, OutFolder = output, Profile = "default" }, ServiceHost.Put(input, "a.pdf"));
+                Assert.True(ServiceHost.WaitFor(() => File.Exists(Path.Combine(output, "a.pdf"))));
+                dispatcher.Stop();
+            }
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace ImageProcessing_FM.Tests
                 var path = Path.Combine(host.Root, "settings.xml");
                 var xml = new XML();
                 Assert.True(xml.WriteXml(path, new List<XmlJob> { new XmlJob { Id = 1, Name = "first" } }, new Dictionary<string, string> { { "MaxThreads", "3" } }));
-                Assert.True(xml.WriteXml(path, new List<XmlJob> { new XmlJob { Id = 1, Name = "second" } }, xml.Settings));
+                Assert.True(xml.WriteXml(path, new List<XmlJob> { new XmlJob { Id = 1, Name = "second" } }, null));
                 Assert.True(File.Exists(ServiceHost.Back(path)));
 
                 var read = new XML();
@@ -44,7 +44,7 @@ namespace ImageProcessing_FM.Tests
             using (var host = new ServiceHost())
             {
                 var path = Path.Combine(host.Root, "settings.xml");
-                File.WriteAllText(path, "<JOBS><job ID=\"7\" /><settings /></JOBS>");
+                File.WriteAllText(path, "<JOBS><job ID=\"7\" KindOfSort=\"by name\" /><settings /></JOBS>");
                 var xml = new XML();
                 Assert.True(xml.ReadXml(path));
 
@@ -53,6 +53,7 @@ namespace ImageProcessing_FM.Tests
                 Assert.False(job.Checked);
                 Assert.Equal(1, job.Counter);
                 Assert.Equal(1000, job.BlockSize);
+                Assert.Equal(2, job.KindOfSort);
                 Assert.Equal(0, job.MonitoringMethod);
                 Assert.Equal("", job.Filter);
                 Assert.Equal("", xml.Settings["MaxThreads"]);

@@ -47,12 +47,12 @@ namespace Service.Core
         Folder.QueueFile other = new Folder.QueueFile(filePath);
         if (!this.queue.Contains(other))
         {
-          this.filesDelay[filePath] = DateTime.Now;
           string lower = Path.GetExtension(filePath).ToLower();
           switch (lower)
           {
             case ".pdf":
             case ".zip":
+              this.filesDelay[filePath] = DateTime.Now;
               this.queue.Add(other);
               return true;
           }

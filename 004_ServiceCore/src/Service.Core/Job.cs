@@ -227,7 +227,7 @@ public class Job
     {
       try
       {
-        FileStream fileStream = File.OpenWrite(filePath);
+        FileStream fileStream = File.Open(filePath, FileMode.Open, FileAccess.Write);
         fileStream.Close();
         return false;
       }
@@ -339,6 +339,7 @@ public class Job
           catch (Exception ex)
           {
             flag = true;
+            error = ex.Message;
             this.Status = Job.JobStatus.Stopped;
             this.AddRecordToLog(1, "ERROR", Resources.strErrorProcessing, this.FilePath, this.JobName, this.Profile, ex.Message, string.IsNullOrWhiteSpace(this.ErrorsFolder) ? "" : Resources.MovedToErrorFolder, this.ErrorsFolder);
           }
@@ -450,7 +451,7 @@ public class Job
       }
       catch (Exception ex)
       {
-        this.AddRecordToLog(2, "EVENT", ex.Message, this.FilePath, this.JobName, this.Profile, "Ok", "", "");
+        this.AddRecordToLog(1, "ERROR", ex.Message, this.FilePath, this.JobName, this.Profile, "", "", "");
         return false;
       }
     }

@@ -204,6 +204,8 @@ namespace Service.Core
         //Запуск
         public void Start()
         {
+            ShouldStop = false;
+
             //Блок чистит временную папку
             string tempPath = Path.Combine(System.IO.Path.GetTempPath(), "GalviVel", Service.Core.Properties.Resources.AppName);
             if (Directory.Exists(tempPath))
@@ -279,7 +281,7 @@ namespace Service.Core
                 jobThreads[i] = new Thread(ProcessJobs)
                 {
                     CurrentCulture = Thread.CurrentThread.CurrentCulture,
-                    CurrentUICulture = Thread.CurrentThread.CurrentCulture
+                    CurrentUICulture = Thread.CurrentThread.CurrentUICulture
                 };
                 jobThreads[i].Start();
             }
@@ -331,6 +333,7 @@ namespace Service.Core
                         foreach (string path in Directory.GetFiles(xmlJob.InFolder, "*.rd", xmlJob.ParseSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly))
                         {
                             RegisterEmployerFile(path);
+                            int collected = currentListJobs.Count;
                             foreach (var filter in filters) //fix for several filters
                             {
                                 AddFilesToList(xmlJob.Name, ref currentListJobs, Path.GetDirectoryName(path),
@@ -340,7 +343,7 @@ namespace Service.Core
                                     xmlJob.KeepSubfolderStructureForArchive, xmlJob.ErrorsFolder, xmlJob.MaxAttempts,
                                     xmlJob.WaitingTime, xmlJob.Profile, path);
                             }
-                            if (!currentListJobs.Any())
+                            if (currentListJobs.Count == collected)
                             {
                                 DeleteEmployerFile(path);
                             }
@@ -396,7 +399,9 @@ namespace Service.Core
                 {
                     lock (Jobs)
                     {
-                        Jobs = Jobs.Concat(jobs).ToDictionary(x => x.Key, x => x.Value);      //объединяет и проверяет дубликаты в списках
+                        var merged = Jobs.Concat(jobs.Where(x => !Jobs.ContainsKey(x.Key))).ToList();      //объединяет и проверяет дубликаты в списках
+                        Jobs.Clear();
+                        merged.ForEach(x => Jobs.Add(x.Key, x.Value));
                     }
                 }
                 catch
@@ -442,9 +447,9 @@ namespace Service.Core
                         string[] files = null;
                         try
                         {
-                            files =
-                                Directory.GetFiles(Path.GetDirectoryName(file), filter,
-                                    xmljob.ParseSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+                            files = filter.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).SelectMany(f => //fix for several filters
+                                Directory.GetFiles(Path.GetDirectoryName(file), f,
+                                    xmljob.ParseSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)).ToArray();
                         }
                         catch
                         { }
@@ -754,8 +759,11 @@ namespace Service.Core
                 {
                     lock (Jobs)
                     {
-                        Jobs[job.FilePath].AllowedStartTime = DateTime.Now.AddSeconds(job.WaitingTime);
-                        Jobs[job.FilePath].CountAttempts = job.CountAttempts;
+                        if (Jobs.ContainsKey(job.FilePath))
+                        {
+                            Jobs[job.FilePath].AllowedStartTime = DateTime.Now.AddSeconds(job.WaitingTime);
+                            Jobs[job.FilePath].CountAttempts = job.CountAttempts;
+                        }
                     }
 
                     eventLogsFromLastStep.Clear();
@@ -778,6 +786,7 @@ namespace Service.Core
         {
             if (!string.IsNullOrWhiteSpace(path) && File.Exists(path))
             {
+                lock (_employerFiles)
                 lock (Jobs)
                 {
                     if (!Jobs.Any(x => x.Value?.PathTriggerFile == path))

@@ -20,8 +20,9 @@ namespace Service.Core
 
         internal static int ToInt(this string str, int iValue)
         {
-            if (!String.IsNullOrWhiteSpace(str))
-                Int32.TryParse(str, out iValue);
+            int parsed;
+            if (!String.IsNullOrWhiteSpace(str) && Int32.TryParse(str, out parsed))
+                iValue = parsed;
             return iValue;
         }
 

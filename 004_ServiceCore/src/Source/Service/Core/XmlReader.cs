@@ -343,12 +343,14 @@ namespace Service.Core
                             }
                             else if (job.IsDaily && dtScanDate.Hour == currentTime.Hour && dtScanDate.Minute == currentTime.Minute)
                             {
+                                waitTime = 60 - currentTime.Second;
                                 job.PreviousScan = currentTime;
                                 job.NextScan = currentTime.AddDays(1).ToString("dd.MM.yyyy HH:mm");
                                 listJobForMonitoring.Add(job);
                             }
                             else if (job.IsWeekly && dtScanDate.Hour == currentTime.Hour && dtScanDate.Minute == currentTime.Minute && dtScanDate.DayOfWeek == currentTime.DayOfWeek)
                             {
+                                waitTime = 60 - currentTime.Second;
                                 job.PreviousScan = currentTime;
                                 job.NextScan = currentTime.AddDays(7).ToString("dd.MM.yyyy HH:mm");
                                 listJobForMonitoring.Add(job);

@@ -51,11 +51,28 @@ namespace Service.Core
             // Если есть настройки
             if (settings != null && settings.Any())
             {
+                var copy = settings.ToList();
                 lock (Settings)
                 {
-                    Settings = settings;
+                    Settings.Clear();
+                    copy.ForEach(x => Settings.Add(x.Key, x.Value));
                 }
                 SaveSettings(xmlRootEl);
+            }
+            else
+            {
+                // settings are left untouched: keep those of the file
+                var oldDoc = new XmlDocument();
+                try
+                {
+                    oldDoc.Load(path);
+                }
+                catch
+                {
+                }
+                XmlElement oldSettings = oldDoc.DocumentElement?["settings"];
+                if (oldSettings != null)
+                    xmlRootEl.AppendChild(xmlDoc.ImportNode(oldSettings, true));
             }
 
             // temporary path
@@ -180,7 +197,7 @@ namespace Service.Core
 
             if (xmlDoc.DocumentElement != null)
             {
-                foreach (XmlElement xel in xmlDoc.DocumentElement)
+                foreach (XmlElement xel in xmlDoc.DocumentElement.OfType<XmlElement>())
                 {
                     // если есть настройки - считываем
                     if (xel.Name == "job")
@@ -376,7 +393,7 @@ namespace Service.Core
                     return null;
                 }
 
-                foreach (XmlElement xel in xmlDoc.DocumentElement)
+                foreach (XmlElement xel in xmlDoc.DocumentElement.OfType<XmlElement>())
                 {
                     if (xel.Name == "info")
                     {
