@@ -149,7 +149,7 @@ namespace Service.Core
                         }
                         Jobs.LogPath = Path.Combine(Settings["LogFolder"], Settings["LogName"] + ".txt");
                         if (Settings.ContainsKey("LogType"))
-                            Jobs.LogType = TypeСonverter.ToInt(Settings["LogType"], 0);
+                            Jobs.LogType = TypeConverter.ToInt(Settings["LogType"], 0);
                     }
                 }
                 else
@@ -158,7 +158,7 @@ namespace Service.Core
                 }
             }
             if (Settings.ContainsKey("MaxThreads"))
-                Jobs.NumThreads = TypeСonverter.ToInt(Settings["MaxThreads"], 1);
+                Jobs.NumThreads = TypeConverter.ToInt(Settings["MaxThreads"], 1);
             if (Settings.ContainsKey("profiles-folder"))
                 JobsDispatcher.ProfilesFolder = string.IsNullOrWhiteSpace(Settings["profiles-folder"]) ? GetProfilesFolder() : Settings["profiles-folder"];
 

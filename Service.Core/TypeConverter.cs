@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace Service.Core
 {
-    static class TypeСonverter
+    static class TypeConverter
     {
         internal static DateTime ToDateTime(this string str, DateTime dValue)
         {
