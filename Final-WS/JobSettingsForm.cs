@@ -58,7 +58,7 @@ namespace ImageProcessing_FM
             string defaultProfileName = "default";
             if (!ProfileIsExist(defaultProfileName))
                 if (!MainForm.CreateDefaultProfile())
-                    MessageBoxEx.Show(this, ImageProcessing_FM.Properties.Resources.strErrFolderAccess, AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show(this, ImageProcessing_FM.Properties.Resources.strErrFolderAccess, AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 
             SetArrayToComboBox(GetProfiles(), ref cmbProfiles, true);
 
