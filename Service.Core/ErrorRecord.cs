@@ -28,7 +28,7 @@ namespace Service.Core
     {
       get
       {
-        return "[" + this.DateTime + "];#" + (object) this.Id + ";" + this.ErrorKeyword + ";" + this.ShortText + ";" + this.ErrorMessage + ";" + this.Action + ";" + this.InFilePath + ";" + this.EndFolderPath + ";" + this.JobName + ";" + this.Profile + ";";
+        return "[" + this.DateTime + "];#" + this.Id + ";" + this.ErrorKeyword + ";" + this.ShortText + ";" + this.ErrorMessage + ";" + this.Action + ";" + this.InFilePath + ";" + this.EndFolderPath + ";" + this.JobName + ";" + this.Profile + ";";
       }
     }
   }

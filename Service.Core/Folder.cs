@@ -32,7 +32,7 @@ namespace Service.Core
       {
         foreach (Folder.QueueFile queueFile in this.queue)
         {
-          if (this.filesDelay.ContainsKey(queueFile.FilePath) && (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds < (double) this.processingDelay)
+          if (this.filesDelay.ContainsKey(queueFile.FilePath) && (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds < this.processingDelay)
             continue;
           return true;
         }
@@ -44,16 +44,16 @@ namespace Service.Core
     {
       lock (this.queue)
       {
-        Folder.QueueFile other = new Folder.QueueFile(filePath);
-        if (!this.queue.Contains(other))
+        Folder.QueueFile queueFile = new Folder.QueueFile(filePath);
+        if (!this.queue.Contains(queueFile))
         {
-          string lower = Path.GetExtension(filePath).ToLower();
-          switch (lower)
+          string extension = Path.GetExtension(filePath).ToLower();
+          switch (extension)
           {
             case ".pdf":
             case ".zip":
               this.filesDelay[filePath] = DateTime.Now;
-              this.queue.Add(other);
+              this.queue.Add(queueFile);
               return true;
           }
             
@@ -75,13 +75,13 @@ namespace Service.Core
     {
       lock (this.queue)
       {
-        int num = 0;
+        int count = 0;
         foreach (Folder.QueueFile queueFile in this.queue)
         {
-          if (!this.filesDelay.ContainsKey(queueFile.FilePath) || (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds >= (double) this.processingDelay)
-            ++num;
+          if (!this.filesDelay.ContainsKey(queueFile.FilePath) || (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds >= this.processingDelay)
+            ++count;
         }
-        return num;
+        return count;
       }
     }
 
@@ -89,22 +89,22 @@ namespace Service.Core
     {
       lock (this.queue)
       {
-        Folder.QueueFile queueFile1 = (Folder.QueueFile) null;
-        foreach (Folder.QueueFile queueFile2 in this.queue)
+        Folder.QueueFile found = null;
+        foreach (Folder.QueueFile queueFile in this.queue)
         {
-          if (this.filesDelay.ContainsKey(queueFile2.FilePath) && (DateTime.Now - this.filesDelay[queueFile2.FilePath]).TotalSeconds >= (double) this.processingDelay)
+          if (this.filesDelay.ContainsKey(queueFile.FilePath) && (DateTime.Now - this.filesDelay[queueFile.FilePath]).TotalSeconds >= this.processingDelay)
           {
-            queueFile1 = queueFile2;
+            found = queueFile;
             break;
           }
         }
-        if (!peek && queueFile1 != null)
+        if (!peek && found != null)
         {
-          if (this.filesDelay.ContainsKey(queueFile1.FilePath))
-            this.filesDelay.Remove(queueFile1.FilePath);
-          this.queue.Remove(queueFile1);
+          if (this.filesDelay.ContainsKey(found.FilePath))
+            this.filesDelay.Remove(found.FilePath);
+          this.queue.Remove(found);
         }
-        return queueFile1;
+        return found;
       }
     }
 

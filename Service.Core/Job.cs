@@ -81,7 +81,7 @@ public class Job
         this.Events.Add(new ErrorRecord()
         {
           TypeMessage = typeMessage,
-          DateTime = DateTime.Now.ToString((IFormatProvider) CultureInfo.CurrentCulture),
+          DateTime = DateTime.Now.ToString(CultureInfo.CurrentCulture),
           ErrorKeyword = errorKeyword,
           ShortText = shortText,
           InFilePath = inFile,
@@ -133,15 +133,9 @@ public class Job
         }
       }
       if (checkFileName)
-      {
-        char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
-        template = ((IEnumerable<char>)invalidFileNameChars).Aggregate<char, string>(template, (Func<string, char, string>) ((current, invalidChar) => current.Replace(invalidChar.ToString(), "_")));
-      }
+        template = Path.GetInvalidFileNameChars().Aggregate(template, (current, invalidChar) => current.Replace(invalidChar.ToString(), "_"));
       if (checkPath)
-      {
-        char[] invalidPathChars = Path.GetInvalidPathChars();
-        template = ((IEnumerable<char>)invalidPathChars).Aggregate<char, string>(template, (Func<string, char, string>) ((current, invalidChar) => current.Replace(invalidChar.ToString(), "_")));
-      }
+        template = Path.GetInvalidPathChars().Aggregate(template, (current, invalidChar) => current.Replace(invalidChar.ToString(), "_"));
       return template;
     }
 
@@ -150,7 +144,7 @@ public class Job
       return new ErrorRecord()
       {
         TypeMessage = typeMessage,
-        DateTime = DateTime.Now.ToString((IFormatProvider) CultureInfo.CurrentCulture),
+        DateTime = DateTime.Now.ToString(CultureInfo.CurrentCulture),
         ErrorKeyword = errorKeyword,
         ShortText = shortText,
         InFilePath = inFile,
@@ -200,8 +194,8 @@ public class Job
       this.Unlock = unlock;
       if (keepSubfolderStructureForArchive)
       {
-        string path2 = Main.NewName("", pathArchiveFolder, profile, jobName, false, true);
-        this.ArchiveFolder = Path.GetDirectoryName(filePath.Replace(inputFolder, path2));
+        string archiveRoot = Main.NewName("", pathArchiveFolder, profile, jobName, false, true);
+        this.ArchiveFolder = Path.GetDirectoryName(filePath.Replace(inputFolder, archiveRoot));
         Main.TryCreateDirectory(this.ArchiveFolder, true, false);
       }
       else
@@ -209,8 +203,8 @@ public class Job
       this.Counter = -1;
       if (keepSubfolderStructureForOutFolder)
       {
-        string path2 = Main.NewName("", outputFolder, profile, jobName, false, true);
-        this.OutputFolder = Path.GetDirectoryName(filePath.Replace(inputFolder, path2));
+        string outputRoot = Main.NewName("", outputFolder, profile, jobName, false, true);
+        this.OutputFolder = Path.GetDirectoryName(filePath.Replace(inputFolder, outputRoot));
         Main.TryCreateDirectory(this.OutputFolder, true, false);
       }
       else
@@ -240,13 +234,13 @@ public class Job
     internal void ProcessOneStep()
     {
       string filePath = this.FilePath;
-      string path2 = Path.Combine(Path.GetTempPath(), "GalviVel", Resources.AppName, this.Guid);
-      string path = Path.Combine(path2, "result");
-      string inFile = Path.Combine(path2, Path.GetFileName(filePath));
-      string str = string.IsNullOrWhiteSpace(this.Template) ? Path.GetFileName(filePath) : this.NewName(this.CurrentFileName, this.Template);
-      if (str == null)
-        str = "";
-      string outFile = Path.Combine(path, str);
+      string tempFolder = Path.Combine(Path.GetTempPath(), "GalviVel", Resources.AppName, this.Guid);
+      string resultFolder = Path.Combine(tempFolder, "result");
+      string inFile = Path.Combine(tempFolder, Path.GetFileName(filePath));
+      string outName = string.IsNullOrWhiteSpace(this.Template) ? Path.GetFileName(filePath) : this.NewName(this.CurrentFileName, this.Template);
+      if (outName == null)
+        outName = "";
+      string outFile = Path.Combine(resultFolder, outName);
       if (!Main.CreateDirectoryForFile(outFile, false))
       {
         this.Error = Resources.FolderNotExist;
@@ -275,7 +269,7 @@ public class Job
           try
           {
             File.Copy(this.FilePath, inFile, true);
-            this.AddRecordToLog(2, "EVENT", Resources.eventCopied, this.FilePath, this.JobName, this.Profile, "Ok", "", path2);
+            this.AddRecordToLog(2, "EVENT", Resources.eventCopied, this.FilePath, this.JobName, this.Profile, "Ok", "", tempFolder);
             this.CountAttempts = 0;
           }
           catch (Exception ex)
@@ -324,7 +318,7 @@ public class Job
       {
         try
         {
-          bool flag = false;
+          bool failed = false;
           string error = "";
           try
           {
@@ -332,18 +326,18 @@ public class Job
             {
               string shortText = Directory.Exists(this.ErrorsFolder) ? Resources.MovedToErrorFolder : Resources.FileIsSkipped;
               this.AddRecordToLog(1, "ERROR", Resources.strErrorProcessing + ". " + error, this.FilePath, this.JobName, this.Profile, shortText, "", "");
-              flag = true;
+              failed = true;
               this.Status = Job.JobStatus.Stopped;
             }
           }
           catch (Exception ex)
           {
-            flag = true;
+            failed = true;
             error = ex.Message;
             this.Status = Job.JobStatus.Stopped;
             this.AddRecordToLog(1, "ERROR", Resources.strErrorProcessing, this.FilePath, this.JobName, this.Profile, ex.Message, string.IsNullOrWhiteSpace(this.ErrorsFolder) ? "" : Resources.MovedToErrorFolder, this.ErrorsFolder);
           }
-          if (flag)
+          if (failed)
           {
             if (string.IsNullOrWhiteSpace(this.ErrorsFolder))
             {
@@ -353,18 +347,18 @@ public class Job
             {
               string errorFilePath = Path.Combine(this.ErrorsFolder, Path.GetFileName(this.FilePath));
               Main.TryCreateDirectory(this.ErrorsFolder, true, false);
-              bool flag1 = false;
+              bool overwritten = false;
               if (File.Exists(errorFilePath))
               {
-                flag1 = true;
+                overwritten = true;
                 File.SetAttributes(errorFilePath, FileAttributes.Normal);
                 File.Delete(errorFilePath);
               }
               File.Move(this.FilePath, Path.Combine(this.ErrorsFolder, Path.GetFileName(this.FilePath)));
-              if (flag1)
+              if (overwritten)
                 this.AddRecordToLog(2, "EVENT", Resources.FileIsOverwritten, this.FilePath, this.JobName, this.Profile, "Ok", "", this.ErrorsFolder);
               this.Status = Job.JobStatus.Stopped;
-              Job.CreateErrFile(errorFilePath, (IEnumerable<string>) new List<string>()
+              Job.CreateErrFile(errorFilePath, new List<string>()
               {
                 this.FullErrorRecord(1, "ERROR", Resources.strErrorProcessing, this.FilePath, this.JobName, this.Profile, error, Resources.MovedToErrorFolder, this.ErrorsFolder)
               });
@@ -389,16 +383,16 @@ public class Job
       {
         if (Main.TryCreateDirectory(this.OutputFolder, true, false))
         {
-          bool flag = false;
+          bool overwritten = false;
           try
           {
-            flag = !JobsDispatcher.Autonumber && File.Exists(Path.Combine(this.OutputFolder, Path.GetFileName(outFile)));
+            overwritten = !JobsDispatcher.Autonumber && File.Exists(Path.Combine(this.OutputFolder, Path.GetFileName(outFile)));
           }
           catch
           {
           }
           if (this.CopyFile(outFile, Path.Combine(this.OutputFolder, Path.GetFileName(outFile)), JobsDispatcher.Autonumber))
-            this.AddRecordToLog(2, "EVENT", flag ? Resources.FileIsOverwritten : Resources.eventCopied, this.FilePath, this.JobName, this.Profile, "Ok", "", this.OutputFolder);
+            this.AddRecordToLog(2, "EVENT", overwritten ? Resources.FileIsOverwritten : Resources.eventCopied, this.FilePath, this.JobName, this.Profile, "Ok", "", this.OutputFolder);
           else
           {
             this.Status = Job.JobStatus.Stopped;
@@ -432,12 +426,12 @@ public class Job
     {
       if (autoNumber && File.Exists(outFile))
       {
-        int num1 = 0;
+        int number = 0;
         string path;
         do
         {
-          ++num1;
-          path = Path.Combine(Path.GetDirectoryName(outFile), Path.GetFileNameWithoutExtension(outFile) + "(" + (object) num1 + ")" + Path.GetExtension(outFile));
+          ++number;
+          path = Path.Combine(Path.GetDirectoryName(outFile), Path.GetFileNameWithoutExtension(outFile) + "(" + number + ")" + Path.GetExtension(outFile));
         }
         while (File.Exists(Path.Combine(inFile, path)));
         outFile = path;

@@ -13,7 +13,7 @@ internal static class Log
         try
         {
           FileStream stream = new FileStream(pathLog, FileMode.Append, FileAccess.Write);
-          using (StreamWriter streamWriter = new StreamWriter((Stream) stream))
+          using (StreamWriter streamWriter = new StreamWriter(stream))
           {
             streamWriter.WriteLine(error);
             streamWriter.Close();
@@ -28,7 +28,7 @@ internal static class Log
         try
         {
           FileStream stream = new FileStream(pathLog, FileMode.Create, FileAccess.Write);
-          using (StreamWriter streamWriter = new StreamWriter((Stream) stream))
+          using (StreamWriter streamWriter = new StreamWriter(stream))
           {
             streamWriter.WriteLine(error);
             streamWriter.Close();
