@@ -152,25 +152,25 @@ namespace Service.Core
         {
             lock (Jobs)
             {
-                foreach (var jobPair in Jobs.Values)
+                foreach (var job in Jobs.Values)
                 {
-                    if (!jobPair.Working && jobPair.Status != Job.JobStatus.Stopped && ((jobPair.CountAttempts > 0 && jobPair.AllowedStartTime <= DateTime.Now) || jobPair.CountAttempts == 0))
+                    if (!job.Working && job.Status != Job.JobStatus.Stopped && ((job.CountAttempts > 0 && job.AllowedStartTime <= DateTime.Now) || job.CountAttempts == 0))
                     {
-                        if (jobPair.CountAttempts < jobPair.MaxAttempts)
+                        if (job.CountAttempts < job.MaxAttempts)
                         {
                           
-                            if (jobPair.Template.Contains("%COUNTER%") && jobPair.Counter == -1)
+                            if (job.Template.Contains("%COUNTER%") && job.Counter == -1)
                             {
                                 lock (Counters)
                                 {
-                                    jobPair.Counter = Counters[jobPair.JobName];
-                                    Counters[jobPair.JobName] = Counters[jobPair.JobName] + 1;
+                                    job.Counter = Counters[job.JobName];
+                                    Counters[job.JobName] = Counters[job.JobName] + 1;
                                 }
                             }
 
-                            jobPair.Id = ProcessId.Id;
-                            jobPair.Working = true;
-                            return jobPair;                            
+                            job.Id = ProcessId.Id;
+                            job.Working = true;
+                            return job;                            
                         }
                     }
                 }
@@ -309,7 +309,6 @@ namespace Service.Core
             }
         }
 
-        #region Not tested
         //Создает задачи для воркеров       
         /// <summary>
         /// Добавить задачу в список
@@ -852,7 +851,6 @@ namespace Service.Core
                 }
             }
         }
-        #endregion
 
 
         #endregion

@@ -362,8 +362,8 @@ namespace Service.Core
                 if (listJobForMonitoring.Any())
                 {
                     Jobs.CreateJobs(listJobForMonitoring);
-                    System.Threading.Thread bgName = new System.Threading.Thread(GcFolder);
-                    bgName.Start();
+                    System.Threading.Thread gcFolderThread = new System.Threading.Thread(GcFolder);
+                    gcFolderThread.Start();
                 }
 
                 for (int i = 0; i <= waitTime; i++)
@@ -379,15 +379,14 @@ namespace Service.Core
         // Monitoring folder, if MonitoringMethod = Event or Block
         private static void MonitoringFolderEventsOrBlock()
         {
-            var countMonitors = ListJobs.Count(job => job.MonitoringMethod > 0 && job.Checked);
-            if (countMonitors > 0)
+            var count = ListJobs.Count(job => job.MonitoringMethod > 0 && job.Checked);
+            if (count > 0)
             {
-                var count = countMonitors;
-                System.Threading.Thread[] fmToArr = new System.Threading.Thread[count];
+                System.Threading.Thread[] monitorThreads = new System.Threading.Thread[count];
                 for (int i = 0; i < count; i++)
                 {
-                    fmToArr[i] = new System.Threading.Thread(ProcessEventFunction);
-                    fmToArr[i].Start();
+                    monitorThreads[i] = new System.Threading.Thread(ProcessEventFunction);
+                    monitorThreads[i].Start();
                 }
 
                 while (true)
@@ -395,7 +394,7 @@ namespace Service.Core
                     bool stop = true;
                     for (int j = 0; j < count; j++)
                     {
-                        if (fmToArr[j].IsAlive)
+                        if (monitorThreads[j].IsAlive)
                         {
                             stop = false;
                             break;

@@ -83,14 +83,14 @@ namespace GarbageCollection.Folder
         private void ThreadsToDeleteFolders()
         {
             int ThreadsToStart = this.MaxThreads;
-            System.Threading.Thread[] ths = new System.Threading.Thread[ThreadsToStart];
+            System.Threading.Thread[] threads = new System.Threading.Thread[ThreadsToStart];
 
             for (int i = 0; i < ThreadsToStart; i++)
             {
-                ths[i] =
+                threads[i] =
                     new System.Threading.Thread(
                         DeleteFolderStructure);
-                ths[i].Start();
+                threads[i].Start();
             }
             bool waitAgain = true;
             while (true)
@@ -98,7 +98,7 @@ namespace GarbageCollection.Folder
                 waitAgain = true;
                 for (int i = 0; i < ThreadsToStart; i++)
                 {
-                    if (ths[i].IsAlive == true)
+                    if (threads[i].IsAlive == true)
                     {
                         waitAgain = false;
                         break;
