@@ -216,7 +216,7 @@ namespace ImageProcessing_FM
         {
             bool errors = false;
 
-            if (string.IsNullOrWhiteSpace((string)cmbProfiles.Invoke((Func<string>)(() => cmbProfiles.Text.ToString()))))
+            if (string.IsNullOrWhiteSpace(cmbProfiles.Text))
             {
                 MessageBox.Show(this, ImageProcessing_FM.Properties.Resources.mesSetProfile, AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 errors = true;
@@ -526,12 +526,12 @@ namespace ImageProcessing_FM
 
         private void radioButton_ScanDateTime_CheckedChanged(object sender, EventArgs e)
         {
-            var flag = this.radioButton_ScanDateTime.Checked;
+            var byDate = this.radioButton_ScanDateTime.Checked;
 
-            this.dateTimePicker_DateTimeForStart.Enabled = flag;
-            this.chkDaily.Enabled = flag;
-            this.chkWeekly.Enabled = flag;
-            this.updMin.Enabled = !flag;
+            this.dateTimePicker_DateTimeForStart.Enabled = byDate;
+            this.chkDaily.Enabled = byDate;
+            this.chkWeekly.Enabled = byDate;
+            this.updMin.Enabled = !byDate;
 
         }
 
@@ -600,7 +600,7 @@ namespace ImageProcessing_FM
 
                 XmlJob.UseFilter = chkUseFilter.Checked;
                 XmlJob.Filter = (chkUseFilter.Checked) ? txtFilter.Text : "*";
-                XmlJob.KindOfSort = Convert.ToInt32((int)cmbKindOfSort.Invoke((Func<int>)(() => cmbKindOfSort.SelectedIndex)));
+                XmlJob.KindOfSort = cmbKindOfSort.SelectedIndex;
                 XmlJob.Ascending = radioButton_Ascending.Checked;
 
                 XmlJob.UseTemplate = chkUseTemplate.Checked;
@@ -629,19 +629,19 @@ namespace ImageProcessing_FM
 
                 #region Sort
 
-                bool flag01 = (cmbMonitoringMethod.SelectedIndex == 0);
+                bool byTime = (cmbMonitoringMethod.SelectedIndex == 0);
 
                 XmlJob.CreatedFrom = dateTimePicker_CreatedFrom.Value;
-                XmlJob.SelectCreatedFrom = (flag01) ? dateTimePicker_CreatedFrom.Checked : false;
+                XmlJob.SelectCreatedFrom = (byTime) ? dateTimePicker_CreatedFrom.Checked : false;
 
                 XmlJob.CreatedTo = dateTimePicker_CreatedTo.Value;
-                XmlJob.SelectCreatedTo = (flag01) ? dateTimePicker_CreatedTo.Checked : false;
+                XmlJob.SelectCreatedTo = (byTime) ? dateTimePicker_CreatedTo.Checked : false;
 
                 XmlJob.ModifiedFrom = dateTimePicker_ModifiedFrom.Value;
-                XmlJob.SelectModifiedFrom = (flag01) ? dateTimePicker_ModifiedFrom.Checked : false;
+                XmlJob.SelectModifiedFrom = (byTime) ? dateTimePicker_ModifiedFrom.Checked : false;
 
                 XmlJob.ModifiedTo = dateTimePicker_ModifiedTo.Value;
-                XmlJob.SelectModifiedTo = (flag01) ? dateTimePicker_ModifiedTo.Checked : false;
+                XmlJob.SelectModifiedTo = (byTime) ? dateTimePicker_ModifiedTo.Checked : false;
 
                 #endregion
 
