@@ -96,7 +96,7 @@ public class Job
 
     private string NewName(string fullName = "", string template = "", bool checkFileName = true, bool checkPath = false)
     {
-      foreach (string index in new string[7]
+      foreach (string tag in new string[]
       {
         "%DATE%",
         "%TIME%",
@@ -107,28 +107,28 @@ public class Job
         "%PROFILE%"
       })
       {
-        switch (index)
+        switch (tag)
         {
           case "%DATE%":
-            template = template.Replace(index, DateTime.Now.ToString("yyyy.MM.dd"));
+            template = template.Replace(tag, DateTime.Now.ToString("yyyy.MM.dd"));
             break;
           case "%ORIGEXT%":
-            template = template.Replace(index, Path.GetExtension(fullName).Replace(".", ""));
+            template = template.Replace(tag, Path.GetExtension(fullName).Replace(".", ""));
             break;
           case "%ORIGNAME%":
-            template = template.Replace(index, Path.GetFileNameWithoutExtension(fullName));
+            template = template.Replace(tag, Path.GetFileNameWithoutExtension(fullName));
             break;
           case "%PROFILE%":
-            template = template.Replace(index, this.Profile);
+            template = template.Replace(tag, this.Profile);
             break;
           case "%TIME%":
-            template = template.Replace(index, DateTime.Now.ToString("HH.mm.ss.fff"));
+            template = template.Replace(tag, DateTime.Now.ToString("HH.mm.ss.fff"));
             break;
           case "%COUNTER%":
-            template = template.Replace(index, this.Counter.ToString());
+            template = template.Replace(tag, this.Counter.ToString());
             break;
           case "%JOB_NAME%":
-            template = template.Replace(index, this.JobName);
+            template = template.Replace(tag, this.JobName);
             break;
         }
       }
